@@ -32,25 +32,17 @@ public class Health : MonoBehaviour
         {
             audioSrc.PlayOneShot(hitClip, 0.9f);
         }
-        // The health bar is set before clamping, so an overheal can show above maxHealth until the
-        // next change.
         curHealth += adj;
-        if (healthbar != null)
-        {
-            healthbar.value = curHealth;
-        }
 
         if (curHealth > maxHealth)
         {
             curHealth = maxHealth;
-        } else if (curHealth <= 0)
+        } else if (curHealth <= 0 && curHealth - adj > 0)
         {
             if (tag == "Enemy")
             {
-                // Random.Range(0, 100) gives 0 to 99, so with chanceOfDrop 10 the check passes for
-                // 11 of 100 values.
                 int rand = Random.Range(0, 100);
-                if (rand <= chanceOfDrop)
+                if (rand < chanceOfDrop)
                 {
                     // dropPrefabs must be non-empty whenever the drop roll succeeds.
                     Instantiate(dropPrefabs[Random.Range(0, dropPrefabs.Length)], transform.position, Quaternion.identity);
@@ -60,14 +52,16 @@ public class Health : MonoBehaviour
                 scoreScript.timer += 5.0f;
                 scoreScript.AdjustScore(1);
 
-                // Score and time are awarded before Destroy; the object stays alive until the end
-                // of the frame, so a second lethal hit in the same frame can award points again.
                 Destroy(gameObject);
             }
             else if (tag == "Player")
             {
                 scoreScript.GameOver();
             }
+        }
+        if (healthbar != null)
+        {
+            healthbar.value = curHealth;
         }
     }
 }
