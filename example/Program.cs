@@ -31,7 +31,7 @@ while ((line = Console.ReadLine()) != null)
     }
     else
     {
-        Console.WriteLine($"cannot read '{line}': type N KEY... (keys UpArrow DownArrow LeftArrow RightArrow Space R), or restart on the game-over screen");
+        Console.WriteLine($"cannot read '{line}': type N KEY..., or restart on the game-over screen");
         continue;
     }
     Console.WriteLine(Show());

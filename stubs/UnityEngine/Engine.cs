@@ -19,14 +19,11 @@ namespace UnityEngine
             GameObject copy = Copy(original, copies);
             foreach (Component part in copies.Values.OfType<Component>())
             {
-                for (Type type = part.GetType(); type != typeof(Object); type = type.BaseType)
+                foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.GetValue(part) is Object target && copies.TryGetValue(target, out Object own))
                     {
-                        if (field.GetValue(part) is Object target && copies.TryGetValue(target, out Object own))
-                        {
-                            field.SetValue(part, own);
-                        }
+                        field.SetValue(part, own);
                     }
                 }
             }
@@ -60,7 +57,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public Transform transform;
-        internal List<Component> parts = new List<Component>();
+        internal List<Component> parts = new();
 
         public GameObject(string name = "GameObject")
         {
@@ -112,7 +109,7 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Vector3 forward = Vector3.forward;
-        internal List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new();
         Transform parent;
 
         public Vector3 position
@@ -151,9 +148,9 @@ namespace UnityEngine
     // The host's side: scenes, prefabs and frames.
     public static class Engine
     {
-        internal static List<GameObject> scene = new List<GameObject>();
-        internal static List<(GameObject obj, float time)> doomed = new List<(GameObject, float)>();
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static List<GameObject> scene = new();
+        internal static List<(GameObject obj, float time)> doomed = new();
+        static HashSet<(Collider, Collider)> touching = new();
 
         public static GameObject Prefab(GameObject obj)
         {
@@ -167,14 +164,14 @@ namespace UnityEngine
             SceneManager.active = buildIndex;
             SceneManager.next = null;
             SceneManager.scenes[buildIndex]();
-            StartAll();
+            Send("Start");
         }
 
         public static void Step(params KeyCode[] keys)
         {
             Input.Hold(keys);
             Time.time += Time.deltaTime;
-            StartAll();
+            Send("Start");
             Send("FixedUpdate");
             foreach (Rigidbody body in Parts<Rigidbody>())
             {
@@ -204,43 +201,30 @@ namespace UnityEngine
         {
             List<Collider> colliders = Parts<Collider>();
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
+            foreach (Collider self in colliders)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                foreach (Collider other in colliders.Where(other => other != self && Vector3.Distance(self.transform.position, other.transform.position) < self.radius + other.radius))
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    if (Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius && now.Add((a, b)) && !touching.Contains((a, b)))
+                    now.Add((self, other));
+                    if (!touching.Contains((self, other)))
                     {
-                        Tell(a.gameObject, b);
-                        Tell(b.gameObject, a);
+                        foreach (MonoBehaviour script in self.gameObject.parts.OfType<MonoBehaviour>())
+                        {
+                            Call(script, "OnTriggerEnter", other);
+                        }
                     }
                 }
             }
             touching = now;
         }
 
-        static void StartAll()
-        {
-            foreach (MonoBehaviour script in Parts<MonoBehaviour>().Where(script => !script.started))
-            {
-                script.started = true;
-                Call(script, "Start");
-            }
-        }
-
+        // Start goes once to each script not yet started, the other messages to the started ones.
         static void Send(string message)
         {
-            foreach (MonoBehaviour script in Parts<MonoBehaviour>().Where(script => script.started))
+            foreach (MonoBehaviour script in Parts<MonoBehaviour>().Where(script => script.started != (message == "Start")))
             {
+                script.started = true;
                 Call(script, message);
-            }
-        }
-
-        static void Tell(GameObject obj, Collider other)
-        {
-            foreach (MonoBehaviour script in obj.parts.OfType<MonoBehaviour>())
-            {
-                Call(script, "OnTriggerEnter", other);
             }
         }
 

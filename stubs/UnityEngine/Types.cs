@@ -92,7 +92,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static Dictionary<string, int> ints = new Dictionary<string, int>();
+        static Dictionary<string, int> ints = new();
 
         public static int GetInt(string key) => ints.GetValueOrDefault(key);
 
