@@ -41,8 +41,7 @@ public class Health : MonoBehaviour
         {
             if (tag == "Enemy")
             {
-                int rand = Random.Range(0, 100);
-                if (rand < chanceOfDrop)
+                if (Random.Range(0, 100) < chanceOfDrop)
                 {
                     // dropPrefabs must be non-empty whenever the drop roll succeeds.
                     Instantiate(dropPrefabs[Random.Range(0, dropPrefabs.Length)], transform.position, Quaternion.identity);

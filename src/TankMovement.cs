@@ -13,18 +13,17 @@ public class TankMovement : MonoBehaviour
 
     void FixedUpdate()
     {
-        float zAxis = Input.GetAxis("Horizontal");
-        // Vertical drives movement and Horizontal turns, despite the variable names.
-        float xAxis = Input.GetAxis("Vertical");
+        float turnInput = Input.GetAxis("Horizontal");
+        float moveInput = Input.GetAxis("Vertical");
 
-        Vector3 pos = transform.forward * xAxis * moveSpeed;
+        Vector3 velocity = transform.forward * moveInput * moveSpeed;
         // Keeping the current vertical velocity lets gravity act while horizontal velocity is set
         // directly.
-        pos.y = rb.velocity.y;
-        rb.velocity = pos;
+        velocity.y = rb.velocity.y;
+        rb.velocity = velocity;
 
         // Rotation is per physics tick, not scaled by time, so the turn rate depends on the fixed
         // timestep.
-        transform.Rotate(new Vector3(0.0f, zAxis * rotationSpeed, 0.0f));
+        transform.Rotate(new Vector3(0.0f, turnInput * rotationSpeed, 0.0f));
     }
 }
